@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using TestLogger;
+using Utilities;
 
 internal static class Extensions
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Utilities;
 
 /// <summary>
 /// Store summary of the test

@@ -76,9 +76,10 @@ public class HttpClient
         _downloadEnd = null;
 
         _client = new WebClient();
+        _client.DownloadProgressChanged += (sender, e) => InvokeDownloadProgressChanged(new ProgressChangeEventArgs { ProgressPercentage = e.ProgressPercentage.ToString() });
         try
         {
-            _client.DownloadFile(new Uri(url), localPath);
+            _client.DownloadFileTaskAsync(new Uri(url), localPath).Wait();
         }
         catch
         {

@@ -1,0 +1,8 @@
+/// <summary>
+/// ScenarioStatus, the result of a test scenario.
+/// </summary>
+internal enum ScenarioStatus
+{
+    Pass,
+    Fail
+}
