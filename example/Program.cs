@@ -32,7 +32,9 @@ internal static class Program
             Run(logger, "Download", () =>
             {
                 HttpClient client = HttpClient.CreateHttpClient();
-                long length = client.Download(args[1], Path.GetTempFileName());
+                string localPath = Path.GetTempFileName();
+                long length = client.Download(args[1], localPath);
+                File.Delete(localPath);
                 if (length == 0) throw new InvalidOperationException("The download of " + args[1] + " failed");
                 return string.Format("{0} bytes in {1}, {2}%", length, client.DownloadElapsed, client.DownloadPercentage);
             });

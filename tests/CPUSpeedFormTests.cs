@@ -33,6 +33,21 @@ public class CPUSpeedFormTests
     }
 
     [Fact]
+    public void TheFormStopsUpdatingOnceDisposed()
+    {
+        var form = new CPUSpeedForm();
+        form.Show();
+        Control speed = form.Controls["lblCurrentSpeed"];
+        form.Dispose();
+        speed.Text = string.Empty;
+
+        var watch = Stopwatch.StartNew();
+        while (watch.Elapsed < TimeSpan.FromSeconds(1))
+            Application.DoEvents();
+        Assert.Equal(string.Empty, speed.Text);
+    }
+
+    [Fact]
     public void ProcessorTimeIsTheIdleShareOfTheTimeBetweenTwoSamples()
     {
         using (var form = new CPUSpeedForm())

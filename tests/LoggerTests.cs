@@ -29,7 +29,7 @@ public class LoggerTests
         Assert.Contains("<td class='blue_content bold'>WinDVD</td><td class='blue_content'>10.0.5</td>", report);
         Assert.Contains("<tr><td>Scenarios</td><td>2</td></tr><tr><td>Passed</td><td>1</td></tr><tr><td>Failed</td><td>1</td></tr><tr><td>Pass ratio</td><td>50.0 %</td></tr>", report);
         Assert.Contains("<h2>Nightly</h2><h3>Boot: Pass</h3><div class='evenline'>booted in 12 s</div><h3>Resume: Fail</h3><div class='evenline'>no resume</div>", report);
-        Assert.Contains("var iterations = [{'description':'Nightly','scenarios':[{'description':'Boot','status':'Pass','logs':['booted in 12 s']}," +
-            "{'description':'Resume','status':'Fail','logs':['no resume']}]}];", report);
+        Assert.Contains("var iterations = [{\"description\":\"Nightly\",\"scenarios\":[{\"description\":\"Boot\",\"status\":\"Pass\",\"logs\":[\"booted in 12 s\"]}," +
+            "{\"description\":\"Resume\",\"status\":\"Fail\",\"logs\":[\"no resume\"]}]}];", report);
     }
 }

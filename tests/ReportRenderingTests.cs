@@ -37,11 +37,12 @@ public class ReportRenderingTests
         var boot = new TestScenario { Description = "Boot", Status = ScenarioStatus.Pass };
         boot.Logs.Add(new TestLog { Log = "started" });
         boot.Logs.Add(new TestLog { Log = "done" });
+        boot.Logs.Add(new TestLog { Log = @"it's ""C:\temp"" [a,]" });
         iteration.Scenarios.Add(boot);
         iteration.Scenarios.Add(new TestScenario { Description = "Sleep", Status = ScenarioStatus.Fail });
 
-        Assert.Equal("[{'description':'Iteration 1','scenarios':[{'description':'Boot','status':'Pass','logs':['started','done']}," +
-            "{'description':'Sleep','status':'Fail','logs':[]}]},{'description':'Empty','scenarios':[]}]",
+        Assert.Equal(@"[{""description"":""Iteration 1"",""scenarios"":[{""description"":""Boot"",""status"":""Pass"",""logs"":[""started"",""done"",""it's \""C:\\temp\"" [a,\u005d""]}," +
+            @"{""description"":""Sleep"",""status"":""Fail"",""logs"":[]}]},{""description"":""Empty"",""scenarios"":[]}]",
             new List<TestIteration> { iteration, new TestIteration { Description = "Empty" } }.ToJson());
     }
 

@@ -13,11 +13,10 @@ public class SecondaryDisplayTests
     }
 
     [Fact]
-    public void WithoutASecondDisplayTheModeIsEmpty()
+    public void WithoutASecondDisplayReadingTheModeFails()
     {
         Environment.SetEnvironmentVariable("USER32_DISPLAYS", "1920x1080x32@60");
 
-        Assert.Equal(new[] { 0, 0, 0, 0, 0 }, new[] { SecondaryDisplay.ScreenWidth, SecondaryDisplay.ScreenHeight,
-            SecondaryDisplay.BitsPerPixel, SecondaryDisplay.RefreshRate, SecondaryDisplay.Rotation });
+        Assert.Throws<InvalidOperationException>(() => SecondaryDisplay.ScreenWidth);
     }
 }

@@ -36,6 +36,7 @@ internal static class TestMachine
     <Instance DeviceClass='NET' DeviceName='Test WiFi' DriverVersion='15.2' />
     <Instance DeviceClass='IMAGE' DeviceName='Test Camera' DriverVersion='5.8' />
     <Instance DeviceClass='BLUETOOTH' DeviceName='Test Bluetooth' DriverVersion='6.5' />
+    <Instance DeviceClass='USB' DeviceName='Test USB 2.0 Host' DriverVersion='6.1' />
     <Instance DeviceClass='USB' DeviceName='Test USB 3.0 Host' DriverVersion='2.1' />
     <Instance DeviceClass='SYSTEM' DeviceName='PCI bus' DriverVersion='6.1' />
     <Instance DeviceClass='SYSTEM' DeviceName='Test Chipset SMBus' DriverVersion='9.2' />

@@ -57,18 +57,20 @@ internal class AudioDeviceInfo : MachineSettingsInfo
             if(!string.IsNullOrEmpty(_hdAudioVersion) ||
                 !string.IsNullOrEmpty(_audioVersion))
                 return;
-            ManagementObjectSearcher mySearcher = new ManagementObjectSearcher(@"root\CIMV2", 
-                @"SELECT DeviceName, DriverVersion FROM Win32_PnPSignedDriver WHERE DeviceClass = ""MEDIA""");
-
-            foreach (ManagementObject managementObject in
-                mySearcher.Get().Cast<ManagementBaseObject>().Where(managementObject => managementObject.Properties["DeviceName"].Value != null).
-                    Where(managementObject => managementObject.Properties["DeviceName"].Value.ToString().Contains("Audio")).
-                    Where(managementObject => !managementObject.Properties["DeviceName"].Value.ToString().Contains("Bluetooth")))
+            using (ManagementObjectSearcher mySearcher = new ManagementObjectSearcher(@"root\CIMV2", 
+                @"SELECT DeviceName, DriverVersion FROM Win32_PnPSignedDriver WHERE DeviceClass = ""MEDIA"""))
+            using (ManagementObjectCollection collection = mySearcher.Get())
             {
-                if (managementObject.Properties["DeviceName"].Value.ToString().Contains("HD"))
-                    _hdAudioVersion = managementObject.Properties["DriverVersion"].Value.ToString();
-                else
-                    _audioVersion = managementObject.Properties["DriverVersion"].Value.ToString();
+                foreach (ManagementObject managementObject in
+                    collection.Cast<ManagementBaseObject>().Where(managementObject => managementObject.Properties["DeviceName"].Value != null).
+                        Where(managementObject => managementObject.Properties["DeviceName"].Value.ToString().Contains("Audio")).
+                        Where(managementObject => !managementObject.Properties["DeviceName"].Value.ToString().Contains("Bluetooth")))
+                {
+                    if (managementObject.Properties["DeviceName"].Value.ToString().Contains("HD"))
+                        _hdAudioVersion = managementObject.Properties["DriverVersion"].Value.ToString();
+                    else
+                        _audioVersion = managementObject.Properties["DriverVersion"].Value.ToString();
+                }
             }
 
             if (string.IsNullOrEmpty(_hdAudioVersion))

@@ -75,18 +75,29 @@ internal static class Extensions
         jsObj.Append("[");
         foreach (TestIteration iter in items)
         {
-            jsObj.AppendFormat("{{'description':'{0}','scenarios':[", iter.Description);
+            jsObj.AppendFormat("{{\"description\":{0},\"scenarios\":[", iter.Description.ToJsonString());
             foreach (TestScenario sc in iter.Scenarios)
             {
-                jsObj.AppendFormat("{{'description':'{0}','status':'{1}','logs':[", sc.Description, sc.Status);
+                jsObj.AppendFormat("{{\"description\":{0},\"status\":\"{1}\",\"logs\":[", sc.Description.ToJsonString(), sc.Status);
                 foreach (TestLog log in sc.Logs)
-                    jsObj.AppendFormat("'{0}',", log.Log);
+                    jsObj.AppendFormat("{0},", log.Log.ToJsonString());
                 jsObj.Append("]},");
             }
             jsObj.Append("]},");
         }
         jsObj.Append("]");
         return jsObj.ToString().Replace(",]", "]");
+    }
+
+    /// <summary>
+    /// Gets the text as a JSON string, with ']' escaped too so that no text holds the ",]" that ToJson removes
+    /// </summary>
+    private static string ToJsonString(this string text)
+    {
+        StringBuilder json = new StringBuilder("\"");
+        foreach (char c in text ?? string.Empty)
+            json.Append(c == '"' || c == '\\' ? "\\" + c : c < ' ' || c == ']' ? string.Format("\\u{0:x4}", (int)c) : c.ToString());
+        return json.Append('"').ToString();
     }
 
 }

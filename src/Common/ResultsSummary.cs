@@ -28,7 +28,7 @@ internal class ResultsSummary
     /// <summary>
     /// Gets the pass rate
     /// </summary>
-    internal string PassRatio { get { return ((float)TotalPass / (float)TotalScenario).ToString("P1"); } }
+    internal string PassRatio { get { return (TotalScenario == 0 ? 0f : (float)TotalPass / (float)TotalScenario).ToString("P1"); } }
 
     #endregion
 

@@ -13,6 +13,9 @@ namespace GALVEFEN.Scripts.Utilities
 		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing) {
+				ticker.Dispose();
+			}
 			if (disposing && (components != null)) {
 				components.Dispose();
 			}

@@ -12,6 +12,7 @@ namespace GALVEFEN.Scripts.Utilities
 
         public Timer ticker = new Timer();
 
+        private readonly Dictionary<string, CounterSample> baseDictionary = new Dictionary<string, CounterSample>();
 
         public CPUSpeedForm()
         {
@@ -24,7 +25,7 @@ namespace GALVEFEN.Scripts.Utilities
 
         public void InitTimer() 
         {
-            Timer t = new Timer();
+            Timer t = ticker;
             t.Tick += new EventHandler(ticker_Tick);
             t.Interval = 200; // (1000 = 1 Second)
             t.Enabled = true;
@@ -53,12 +54,11 @@ namespace GALVEFEN.Scripts.Utilities
             var category = new PerformanceCounterCategory("Processor Information");
             var instances = category.GetInstanceNames();
 
-            var baseDictionary = new Dictionary<string, CounterSample>();
-
             foreach (var instance in instances)
             {
                 cpuCounter.InstanceName = instance;
-                baseDictionary.Add(instance, cpuCounter.NextSample());
+                if (!baseDictionary.ContainsKey(instance))
+                    baseDictionary.Add(instance, cpuCounter.NextSample());
             }
           
             int sum=0;
@@ -70,6 +70,7 @@ namespace GALVEFEN.Scripts.Utilities
                 baseDictionary[instance] = cpuCounter.NextSample();
                 sum++;
             }
+            cpuCounter.Dispose();
 
             lstProcessorTime.TopIndex = lstProcessorTime.Items.Count - sum-1;
 

@@ -83,7 +83,12 @@ public class HttpClient
         }
         catch
         {
+            _downloadEnd = DateTime.Now;
             return 0;
+        }
+        finally
+        {
+            _client.Dispose();
         }
 
         if (!File.Exists(localPath))

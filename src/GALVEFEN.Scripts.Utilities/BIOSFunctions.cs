@@ -86,7 +86,7 @@ namespace GALVEFEN.Scripts.Utilities
                 matchProcess.CloseMainWindow();
         }
 
-        public static void PowerManagerVerifySchemeAC(string schemeName, int cpuSpeed, int fanCount, double brightness)
+        public static bool PowerManagerVerifySchemeAC(string schemeName, int cpuSpeed, int fanCount, double brightness)
         {
             // Set a particular scheme passed in as the default scheme
             AutomationElement appElement = BIOSFunctions.GetPowerManagerOpenIfNotAvailable();
@@ -121,7 +121,7 @@ namespace GALVEFEN.Scripts.Utilities
                 currentPowerPlanName = currentPowerPlan.Substring(0, currentPowerPlan.IndexOf("[")).Trim();
 
             bool plansMatch = currentPowerPlanName == schemeName;
-
+            return plansMatch;
         }
 
         public static string GetComboBoxSelection(AutomationElement comboElement)
@@ -595,7 +595,10 @@ namespace GALVEFEN.Scripts.Utilities
         {
             Process[] matches = Process.GetProcessesByName(processName);
             foreach(Process p in matches)
+            {
                 p.Kill();
+                p.WaitForExit();
+            }
 
         }
 
@@ -689,6 +692,7 @@ namespace GALVEFEN.Scripts.Utilities
             p.Start();
             string textResult = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
+            p.Dispose();
             return textResult;
         }
     }

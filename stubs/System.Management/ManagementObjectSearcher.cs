@@ -7,7 +7,7 @@ namespace System.Management
     /// <summary>
     /// Runs a WQL query against the repository
     /// </summary>
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private readonly string _query;
 
@@ -22,12 +22,14 @@ namespace System.Management
         {
             return new ManagementObjectCollection(Repository.Select(_query));
         }
+
+        public void Dispose() { }
     }
 
     /// <summary>
     /// The instances that a query gives
     /// </summary>
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private readonly List<ManagementObject> _objects;
 
@@ -40,6 +42,8 @@ namespace System.Management
         {
             return _objects.GetEnumerator();
         }
+
+        public void Dispose() { }
     }
 
     /// <summary>

@@ -70,14 +70,14 @@ int EnumDisplayDevices(const char *device, int devNum, DISPLAY_DEVICE *displayDe
     return 1;
 }
 
-/* Mode -1 (ENUM_CURRENT_SETTINGS) and mode 0 are the display's one mode. */
+/* Mode -1 (ENUM_CURRENT_SETTINGS) and mode 0 are the display's one mode; dmSize must hold the size of DEVMODE. */
 int EnumDisplaySettings(const char *deviceName, int modeNum, DEVMODE *devMode)
 {
     int number;
     char rest;
     DEVMODE mode = *devMode;
 
-    if (deviceName == NULL || modeNum > 0 || sscanf(deviceName, "\\\\.\\DISPLAY%d%c", &number, &rest) != 1 || !get_display(number - 1, &mode))
+    if (deviceName == NULL || devMode->dmSize != sizeof(DEVMODE) || modeNum > 0 || sscanf(deviceName, "\\\\.\\DISPLAY%d%c", &number, &rest) != 1 || !get_display(number - 1, &mode))
         return 0;
     *devMode = mode;
     return 1;

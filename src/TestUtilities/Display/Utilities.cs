@@ -28,7 +28,9 @@ namespace GALVEFEN.Scripts.Utilities.DisplayProperties
             internal static DEVMODE GetDevmode(string devName)
             {
                 DEVMODE dm = new DEVMODE();
-                EnumDisplaySettings(devName, -1, ref dm);
+                dm.dmSize = (Int16)Marshal.SizeOf(typeof(DEVMODE));
+                if (EnumDisplaySettings(devName, -1, ref dm) == 0)
+                    throw new InvalidOperationException("The display mode of " + devName + " could not be read");
                 return dm;
             }
 

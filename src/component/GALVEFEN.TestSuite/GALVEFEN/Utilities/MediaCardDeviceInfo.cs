@@ -12,7 +12,7 @@ namespace Utilities
             get
             {
                 Initialize();
-                return _name == "N/A" ? "No" : "Yes";
+                return _name == "N/A" ? "No" : _name == "error" ? _name : "Yes";
             }
         }
 

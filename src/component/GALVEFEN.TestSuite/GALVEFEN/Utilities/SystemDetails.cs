@@ -55,19 +55,20 @@ namespace Utilities
                     }
                 }
 
-                var searcher = new ManagementObjectSearcher(Constants.WmiRootPath, query.ToString());
-                ManagementObjectCollection collection = searcher.Get();
-
-                foreach (ManagementObject managementObject in collection.Cast<ManagementObject>().Where(managementObject => managementObject.Properties[field].Value != null))
+                using (var searcher = new ManagementObjectSearcher(Constants.WmiRootPath, query.ToString()))
+                using (ManagementObjectCollection collection = searcher.Get())
                 {
-                    if (managementObject.Properties[field].Value.GetType().ToString() == "System.String[]")
+                    foreach (ManagementObject managementObject in collection.Cast<ManagementObject>().Where(managementObject => managementObject.Properties[field].Value != null))
                     {
-                        string str = ((String[])managementObject.Properties[field].Value).Aggregate(string.Empty,
-                            (current, s) => current + string.Format("{0} ", s));
-                        return str.Trim();
-                    }
+                        if (managementObject.Properties[field].Value.GetType().ToString() == "System.String[]")
+                        {
+                            string str = ((String[])managementObject.Properties[field].Value).Aggregate(string.Empty,
+                                (current, s) => current + string.Format("{0} ", s));
+                            return str.Trim();
+                        }
 
-                    return managementObject.Properties[field].Value.ToString();
+                        return managementObject.Properties[field].Value.ToString();
+                    }
                 }
                 return "N/A";
             }
@@ -208,11 +209,28 @@ namespace Utilities
                 const string wmiQueryString = "SELECT * FROM Win32_PnPSignedDriver WHERE DeviceClass = \"SYSTEM\"";
 
                 var searcher = new ManagementObjectSearcher("root\\CIMV2", wmiQueryString);
-                foreach (ManagementObject managementObject in searcher.Get().Cast<ManagementObject>().Where(managementObject => managementObject.Properties["DeviceName"].Value.ToString().ToLower().Contains("chipset")))
+                foreach (ManagementObject managementObject in searcher.Get().Cast<ManagementObject>().Where(managementObject => managementObject.Properties["DeviceName"].Value != null && managementObject.Properties["DeviceName"].Value.ToString().ToLower().Contains("chipset")))
                 {
                     return managementObject.Properties["DriverVersion"].Value.ToString();
                 }
                 return "N/A";
+            }
+            catch (Exception)
+            {
+                return "error";
+            }
+        }
+
+        static string GetUsb3DeviceName()
+        {
+            try
+            {
+                using (var searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT DeviceName FROM Win32_PnPSignedDriver WHERE DeviceClass = \"USB\""))
+                using (ManagementObjectCollection collection = searcher.Get())
+                {
+                    ManagementObject device = collection.Cast<ManagementObject>().FirstOrDefault(managementObject => managementObject.Properties["DeviceName"].Value != null && managementObject.Properties["DeviceName"].Value.ToString().Contains("USB 3.0"));
+                    return device == null ? "N/A" : device.Properties["DeviceName"].Value.ToString();
+                }
             }
             catch (Exception)
             {
@@ -305,14 +323,14 @@ namespace Utilities
             var ioInfo = new TestLogger.SystemDetails.SettingsGroup("Cage/ Storage");
 
             string str = GetInfoByDeviceClass("SMARTCARDREADER");
-            ioInfo.Settings.Add("Smartcard", str == "N/A" ? "No" : "Yes");
+            ioInfo.Settings.Add("Smartcard", str == "N/A" ? "No" : str == "error" ? str : "Yes");
             ioInfo.Settings.Add("Media Card", MediaCardDeviceInfo.HasDevice);
 
-            str = GetInfoByDeviceClass("USB");
-            ioInfo.Settings.Add("USB 3.0", str == "N/A" ? "No" : "Yes");
+            str = GetUsb3DeviceName();
+            ioInfo.Settings.Add("USB 3.0", str == "N/A" ? "No" : str == "error" ? str : "Yes");
 
             str = GetInfo(WMIClass.Win321394Controller, "Name");
-            ioInfo.Settings.Add("IEEE 1394a", str == "N/A" ? "No" : "Yes");
+            ioInfo.Settings.Add("IEEE 1394a", str == "N/A" ? "No" : str == "error" ? str : "Yes");
             settingsGrups.Add(ioInfo);
 
             return settingsGrups;
@@ -367,7 +385,7 @@ namespace Utilities
             driverVersion = GetDeviceVersionByDeviceName(deviceName, "1394");
             storageInfo.Settings.Add("IEEE1394", driverVersion);
 
-            deviceName = GetInfoByDeviceClass("USB");
+            deviceName = GetUsb3DeviceName();
             driverVersion = GetDeviceVersionByDeviceName(deviceName, "USB");
             storageInfo.Settings.Add("USB 3.0", driverVersion);
 

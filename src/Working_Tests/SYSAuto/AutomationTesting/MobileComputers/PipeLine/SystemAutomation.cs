@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Automation;
@@ -197,7 +198,7 @@ namespace GALVEFEN.Scripts.Utilities
 
             string Content = "Null";
 
-            if (ControlCollection == null)
+            if (ControlCollection == null || (ControlCollection.Count - 1) < Index || Index < 0)
                 return "Control not found";
 
             try
@@ -417,7 +418,7 @@ namespace GALVEFEN.Scripts.Utilities
             AutomationElement AppElement = GetProcess(ProcessName);
             AutomationElementCollection ControlCollection = GetAutomationElementCollection(AppElement, ControlName, ControlAutomationId, Type);
 
-            if (ControlCollection == null)
+            if (ControlCollection == null || (ControlCollection.Count - 1) < Index || Index < 0)
                 return "Control not found";
 
             try
@@ -608,7 +609,7 @@ namespace GALVEFEN.Scripts.Utilities
             AutomationElement AppElement = GetProcess(ProcessName);
             AutomationElementCollection ControlCollection = GetAutomationElementCollection(AppElement, ControlName, ControlAutomationId, Type);
 
-            if (ControlCollection == null)
+            if (ControlCollection == null || (ControlCollection.Count - 1) < Index || Index < 0)
                 return "Control not found";
 
             try
@@ -716,7 +717,7 @@ namespace GALVEFEN.Scripts.Utilities
             AutomationElement AppElement = GetProcess(ProcessName);
             AutomationElementCollection ControlCollection = GetAutomationElementCollection(AppElement, ControlName, ControlAutomationID, Type);
 
-            if (ControlCollection == null)
+            if (ControlCollection == null || (ControlCollection.Count - 1) < Index || Index < 0)
                 return "Control not found";
 
             try
@@ -862,18 +863,18 @@ namespace GALVEFEN.Scripts.Utilities
                         RangeValuePattern vPattern = ControlElement.GetCurrentPattern(RangeValuePattern.Pattern) as RangeValuePattern;
                         if (Value.Contains("."))
                         {
-                            vPattern.SetValue(Convert.ToDouble(Value));
+                            vPattern.SetValue(Convert.ToDouble(Value, CultureInfo.InvariantCulture));
                         }
                         else
                         {
-                            vPattern.SetValue(100 - Convert.ToInt32(Value));
+                            vPattern.SetValue(Convert.ToInt32(Value));
                         }
                         break;
                     case "spinner":
                         RangeValuePattern spPattern = ControlElement.GetCurrentPattern(RangeValuePattern.Pattern) as RangeValuePattern;
                         if(Value.Contains("."))
                         {
-                            spPattern.SetValue(Convert.ToDouble(Value));
+                            spPattern.SetValue(Convert.ToDouble(Value, CultureInfo.InvariantCulture));
                         }
                         else
                         {
@@ -883,7 +884,7 @@ namespace GALVEFEN.Scripts.Utilities
                     case "combobox":
                         ExpandCollapsePattern ccPattern = ControlElement.GetCurrentPattern(ExpandCollapsePattern.Pattern) as ExpandCollapsePattern;
                         ccPattern.Expand();
-                        AutomationElement itemElement = GetAutomationElement(AppElement, Value, "", "Listitem");
+                        AutomationElement itemElement = GetAutomationElement(ControlElement, Value, "skip", "Listitem");
 
                         if (itemElement == null)
                             return "Value not found in the list";
@@ -892,7 +893,7 @@ namespace GALVEFEN.Scripts.Utilities
                         cPattern.Select();
                         break;
                     case "tree":
-                        AutomationElement tElement = GetAutomationElement(AppElement, Value, "", "Treeitem");
+                        AutomationElement tElement = GetAutomationElement(ControlElement, Value, "skip", "Treeitem");
 
                         if (tElement == null)
                             return "Value not found in the list";
@@ -906,6 +907,10 @@ namespace GALVEFEN.Scripts.Utilities
                 return "Success";
             }
             catch (InvalidOperationException eX)
+            {
+                return "Error " + eX.Message;
+            }
+            catch (FormatException eX)
             {
                 return "Error " + eX.Message;
             }
@@ -930,7 +935,7 @@ namespace GALVEFEN.Scripts.Utilities
             AutomationElement AppElement = GetProcess(ProcessName);
             AutomationElementCollection ControlCollection = GetAutomationElementCollection(AppElement, ControlName, ControlAutomationId, Type);
 
-            if (ControlCollection == null)
+            if (ControlCollection == null || (ControlCollection.Count - 1) < Index || Index < 0)
                 return "Control not found";
 
             try
@@ -945,18 +950,18 @@ namespace GALVEFEN.Scripts.Utilities
                         RangeValuePattern vPattern = ControlCollection[Index].GetCurrentPattern(RangeValuePattern.Pattern) as RangeValuePattern;
                         if (Value.Contains("."))
                         {
-                            vPattern.SetValue(Convert.ToDouble(Value));
+                            vPattern.SetValue(Convert.ToDouble(Value, CultureInfo.InvariantCulture));
                         }
                         else
                         {
-                            vPattern.SetValue(100 - Convert.ToInt32(Value));
+                            vPattern.SetValue(Convert.ToInt32(Value));
                         }
                         break;
                     case "spinner":
                         RangeValuePattern spPattern = ControlCollection[Index].GetCurrentPattern(RangeValuePattern.Pattern) as RangeValuePattern;
                         if (Value.Contains("."))
                         {
-                            spPattern.SetValue(Convert.ToDouble(Value));
+                            spPattern.SetValue(Convert.ToDouble(Value, CultureInfo.InvariantCulture));
                         }
                         else
                         {
@@ -967,7 +972,7 @@ namespace GALVEFEN.Scripts.Utilities
                         ExpandCollapsePattern ccPattern = ControlCollection[Index].GetCurrentPattern(ExpandCollapsePattern.Pattern) as ExpandCollapsePattern;
                         ccPattern.Expand();
                         
-                        AutomationElement itemElement = GetAutomationElement(AppElement, Value, "", "Listitem");
+                        AutomationElement itemElement = GetAutomationElement(ControlCollection[Index], Value, "skip", "Listitem");
 
                         if (itemElement == null)
                             return "Value not found in the list";
@@ -977,7 +982,7 @@ namespace GALVEFEN.Scripts.Utilities
                         ccPattern.Collapse();
                         break;
                     case "tree":
-                        AutomationElement tElement = GetAutomationElement(AppElement, Value, "", "Treeitem");
+                        AutomationElement tElement = GetAutomationElement(ControlCollection[Index], Value, "skip", "Treeitem");
 
                         if (tElement == null)
                             return "Value not found in the list";
@@ -991,6 +996,10 @@ namespace GALVEFEN.Scripts.Utilities
                 return "Success";
             }
             catch (InvalidOperationException eX)
+            {
+                return "Error " + eX.Message;
+            }
+            catch (FormatException eX)
             {
                 return "Error " + eX.Message;
             }
