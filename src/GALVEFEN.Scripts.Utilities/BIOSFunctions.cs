@@ -293,9 +293,9 @@ namespace GALVEFEN.Scripts.Utilities
             ExpandCollapsePattern expPat = (ExpandCollapsePattern)comboElement.GetCurrentPattern(ExpandCollapsePattern.Pattern);
             expPat.Expand();
 
-            AutomationElement CPUSpeedItem = listItems[itemCount];
+            AutomationElement item = listItems[itemCount];
             Object sIPat = null;
-            if (CPUSpeedItem.TryGetCurrentPattern(SelectionItemPattern.Pattern, out sIPat))
+            if (item.TryGetCurrentPattern(SelectionItemPattern.Pattern, out sIPat))
             {
                 SelectionItemPattern selIPat = (SelectionItemPattern)sIPat;
                 selIPat.Select();
@@ -469,9 +469,9 @@ namespace GALVEFEN.Scripts.Utilities
 
         public static AutomationElement GetControlByNameandControlType(AutomationElement appElement, string nameOfControl, ControlType controlType)
         {
-            PropertyCondition nameCondition = new PropertyCondition(AutomationElement.ControlTypeProperty, controlType);
-            PropertyCondition typeCondition = new PropertyCondition(AutomationElement.NameProperty, nameOfControl);
-            AndCondition Condition = new AndCondition(nameCondition, typeCondition);
+            PropertyCondition typeCondition = new PropertyCondition(AutomationElement.ControlTypeProperty, controlType);
+            PropertyCondition nameCondition = new PropertyCondition(AutomationElement.NameProperty, nameOfControl);
+            AndCondition Condition = new AndCondition(typeCondition, nameCondition);
             return appElement.FindFirst(TreeScope.Descendants,
                 Condition);
         }
@@ -517,9 +517,9 @@ namespace GALVEFEN.Scripts.Utilities
             ExpandCollapsePattern expPat = (ExpandCollapsePattern)comboElement.GetCurrentPattern(ExpandCollapsePattern.Pattern);
             expPat.Expand();
 
-            AutomationElement CPUSpeedItem = listItems[itemCount];
+            AutomationElement item = listItems[itemCount];
             Object sIPat = null;
-            if (CPUSpeedItem.TryGetCurrentPattern(SelectionItemPattern.Pattern, out sIPat))
+            if (item.TryGetCurrentPattern(SelectionItemPattern.Pattern, out sIPat))
             {
                 SelectionItemPattern selIPat = (SelectionItemPattern)sIPat;
                 selIPat.Select();

@@ -103,21 +103,21 @@ namespace Utilities
         {
             try
             {
-                RegistryKey rkey = Registry.LocalMachine;
-                RegistryKey rkey1 = rkey.OpenSubKey(Constants.SoftwareInfoRegPath);
+                RegistryKey localMachine = Registry.LocalMachine;
+                RegistryKey uninstallKey = localMachine.OpenSubKey(Constants.SoftwareInfoRegPath);
 
-                if (rkey1 != null)
+                if (uninstallKey != null)
                 {
-                    foreach (string name in rkey1.GetSubKeyNames())
+                    foreach (string name in uninstallKey.GetSubKeyNames())
                     {
-                        RegistryKey rkey2 = rkey1.OpenSubKey(name);
-                        if (rkey2 == null) continue;
+                        RegistryKey softwareKey = uninstallKey.OpenSubKey(name);
+                        if (softwareKey == null) continue;
 
-                        if (!rkey2.GetValueNames().Contains("DisplayName")) continue;
-                        if (!rkey2.GetValueNames().Contains("DisplayVersion")) continue;
+                        if (!softwareKey.GetValueNames().Contains("DisplayName")) continue;
+                        if (!softwareKey.GetValueNames().Contains("DisplayVersion")) continue;
 
-                        if (rkey2.GetValue("DisplayName").ToString().ToLower().Contains(softwareDisplayName))
-                            return rkey2.GetValue("DisplayVersion").ToString();
+                        if (softwareKey.GetValue("DisplayName").ToString().ToLower().Contains(softwareDisplayName))
+                            return softwareKey.GetValue("DisplayVersion").ToString();
                     }
                 }
                 return "N/A";
@@ -314,11 +314,11 @@ namespace Utilities
             driveInfo.Settings.Add("ODD", GetInfo(WMIClass.Win32CdromDrive, "Name"));
             settingsGrups.Add(driveInfo);
 
-            var surpriseInfo = new TestLogger.SystemDetails.SettingsGroup("Camera/ FPR/ Bluetooth");
-            surpriseInfo.Settings.Add("Camera", GetInfoByDeviceClass("IMAGE"));
-            surpriseInfo.Settings.Add("FPR", GetInfoByDeviceClass("BIOMETRICDEVICE"));
-            surpriseInfo.Settings.Add("Bluetooth", BluetoothDeviceInfo.Name);
-            settingsGrups.Add(surpriseInfo);
+            var peripheralInfo = new TestLogger.SystemDetails.SettingsGroup("Camera/ FPR/ Bluetooth");
+            peripheralInfo.Settings.Add("Camera", GetInfoByDeviceClass("IMAGE"));
+            peripheralInfo.Settings.Add("FPR", GetInfoByDeviceClass("BIOMETRICDEVICE"));
+            peripheralInfo.Settings.Add("Bluetooth", BluetoothDeviceInfo.Name);
+            settingsGrups.Add(peripheralInfo);
 
             var ioInfo = new TestLogger.SystemDetails.SettingsGroup("Cage/ Storage");
 
