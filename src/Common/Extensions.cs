@@ -10,7 +10,7 @@ internal static class Extensions
 {
     public static int RoundOffTo10(this int i)
     {
-        return ((int)Math.Round((double)i / 10.0)) * 10;
+        return ((int)Math.Round(i / 10.0)) * 10;
     }
 
     internal static string ToHtml(this List<SystemDetails.SettingsGroup> items)

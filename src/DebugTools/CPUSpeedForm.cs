@@ -25,11 +25,10 @@ namespace GALVEFEN.Scripts.Utilities
 
         public void InitTimer() 
         {
-            Timer t = ticker;
-            t.Tick += new EventHandler(ticker_Tick);
-            t.Interval = 200; // (1000 = 1 Second)
-            t.Enabled = true;
-            t.Start();
+            ticker.Tick += new EventHandler(ticker_Tick);
+            ticker.Interval = 200; // (1000 = 1 Second)
+            ticker.Enabled = true;
+            ticker.Start();
         }
 
         public int GetSpeed() 

@@ -120,8 +120,7 @@ namespace GALVEFEN.Scripts.Utilities
             if (!currentPowerPlan.Equals(string.Empty))
                 currentPowerPlanName = currentPowerPlan.Substring(0, currentPowerPlan.IndexOf("[")).Trim();
 
-            bool plansMatch = currentPowerPlanName == schemeName;
-            return plansMatch;
+            return currentPowerPlanName == schemeName;
         }
 
         public static string GetComboBoxSelection(AutomationElement comboElement)
@@ -144,7 +143,7 @@ namespace GALVEFEN.Scripts.Utilities
 
         public static AutomationElement GetOSPowerOptionsOpenIfNotAvailable()
         {
-            Process osPowerOptions = Process.Start(new ProcessStartInfo("C:\\Windows\\System32\\control.exe", "powercfg.cpl,,3"));
+            Process.Start(new ProcessStartInfo("C:\\Windows\\System32\\control.exe", "powercfg.cpl,,3"));
 
             AutomationElement appElement = AutomationElement.RootElement;
 
@@ -308,7 +307,7 @@ namespace GALVEFEN.Scripts.Utilities
             AutomationElement powerManagerWindow = BIOSFunctions.GetAutomationElement("PWMUI", "Power Manager");
             if (powerManagerWindow == null)
             {
-                Process powerManager = Process.Start(new ProcessStartInfo("C:\\Program Files\\ThinkPad\\Utilities\\PWMUI.EXE"));
+                Process.Start(new ProcessStartInfo("C:\\Program Files\\ThinkPad\\Utilities\\PWMUI.EXE"));
                 Thread.Sleep(10000);
                 powerManagerWindow = BIOSFunctions.GetAutomationElement("PWMUI", "Power Manager");
             }
@@ -487,7 +486,7 @@ namespace GALVEFEN.Scripts.Utilities
         {
             // the "Screen Saver Settings" Dailog is already open The PID will be of the window that opened it
 
-            Process OpenScreenSaverSettings = Process.Start(new ProcessStartInfo("C:\\Windows\\System32\\control.exe", "desk.cpl,,1"));
+            Process.Start(new ProcessStartInfo("C:\\Windows\\System32\\control.exe", "desk.cpl,,1"));
 
             AutomationElement appElement = AutomationElement.RootElement;
 

@@ -126,10 +126,10 @@ namespace GALVEFEN.Scripts.Utilities.DisplayProperties
             {
                 cb = 0;
                 StateFlags = flags;
-                DeviceName = new string((char)32, 32);
-                DeviceString = new string((char)32, 128);
-                DeviceID = new string((char)32, 128);
-                DeviceKey = new string((char)32, 128);
+                DeviceName = new string(' ', 32);
+                DeviceString = new string(' ', 128);
+                DeviceID = new string(' ', 128);
+                DeviceKey = new string(' ', 128);
                 cb = Marshal.SizeOf(this);
             }
         }

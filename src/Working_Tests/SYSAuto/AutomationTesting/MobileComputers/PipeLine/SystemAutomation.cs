@@ -115,7 +115,7 @@ namespace GALVEFEN.Scripts.Utilities
                 {
                     case "button":
                         if (ControlElement.Current.IsEnabled)
-                            Content = ("1");
+                            Content = "1";
                         else
                             Content = "0";
                         break;
@@ -207,7 +207,7 @@ namespace GALVEFEN.Scripts.Utilities
                 {
                     case "button":
                         if (ControlCollection[Index].Current.IsEnabled)
-                            Content = ("1");
+                            Content = "1";
                         else
                             Content = "0";
                         break;
@@ -338,11 +338,7 @@ namespace GALVEFEN.Scripts.Utilities
             {
                 RangeValuePattern CtrlPattern = ControlElement.GetCurrentPattern(RangeValuePattern.Pattern) as RangeValuePattern;
 
-                double Text = (CtrlPattern.Current.Maximum);
-
-                string Value = Text.ToString();
-
-                return Value;
+                return CtrlPattern.Current.Maximum.ToString();
             }
             catch (InvalidOperationException eX)
             {
@@ -580,11 +576,7 @@ namespace GALVEFEN.Scripts.Utilities
             {
                 RangeValuePattern CtrlPattern = ControlElement.GetCurrentPattern(RangeValuePattern.Pattern) as RangeValuePattern;
 
-                double Text = (CtrlPattern.Current.Value);
-
-                string Value = Text.ToString();
-
-                return Value;
+                return CtrlPattern.Current.Value.ToString();
             }
             catch (InvalidOperationException eX)
             {
@@ -616,11 +608,7 @@ namespace GALVEFEN.Scripts.Utilities
             {
                 RangeValuePattern CtrlPattern = ControlCollection[Index].GetCurrentPattern(RangeValuePattern.Pattern) as RangeValuePattern;
 
-                double Text = (CtrlPattern.Current.Value);
-
-                string Value = Text.ToString();
-
-                return Value;
+                return CtrlPattern.Current.Value.ToString();
             }
             catch (InvalidOperationException eX)
             {
